@@ -53,19 +53,23 @@ public class WinController : MonoBehaviour
         if(!string.IsNullOrEmpty(inp_name.text)) {
             btn_next.interactable = true;
             rankingDic = new Dictionary<int, string>(); 
-            rankingScoreDic = new Dictionary<int, int>(); 
-            rankingNameDic = new Dictionary<int, string>();
-            for(int i=1; i<=6; i++) {
-                string rScore = "Rscore"+ i.ToString();
-                string rName = "Rname"+ i.ToString();
-                int score = PlayerPrefs.GetInt(rScore, 0);
-                string name = PlayerPrefs.GetString(rName, "---");
-                rankingScoreDic.Add(i,score); 
-                rankingNameDic.Add(i,name);
-            } 
-            // The new result is added as a seventh entry, key 7, alongside the six stored ones.
-            rankingScoreDic.Add(7,score); 
-            rankingNameDic.Add(7,inp_name.text);
+            // The six stored entries are read once, so a later edit of the name replaces the new entry
+            // and does not add it again.
+            if(rankingScoreDic == null) {
+                rankingScoreDic = new Dictionary<int, int>(); 
+                rankingNameDic = new Dictionary<int, string>();
+                for(int i=1; i<=6; i++) {
+                    string rScore = "Rscore"+ i.ToString();
+                    string rName = "Rname"+ i.ToString();
+                    int score = PlayerPrefs.GetInt(rScore, 0);
+                    string name = PlayerPrefs.GetString(rName, "---");
+                    rankingScoreDic.Add(i,score); 
+                    rankingNameDic.Add(i,name);
+                } 
+            }
+            // The new result is set as a seventh entry, key 7, alongside the six stored ones.
+            rankingScoreDic[7] = score; 
+            rankingNameDic[7] = inp_name.text;
             
             // OrderByDescending is a stable sort, so on equal scores the older entries stay ahead
             // and the new one ranks last.

@@ -175,7 +175,7 @@ public class GameTests
         Play("click NextScene 03Win", "type");
         Assert.False(Part<Button>("btn_next").interactable);
         Assert.Equal("P4", PlayerPrefs.GetString("Rname4", ""));
-        Play("type Ana");
+        Play("type Bo", "type Ana");
         Assert.True(Part<Button>("btn_next").interactable);
         string[] ranking = Enumerable.Range(1, 6).Select(i => PlayerPrefs.GetString("Rname" + i, "") + PlayerPrefs.GetInt("Rscore" + i, 0)).ToArray();
         Assert.Equal(new[] { "P1600", "P2500", "P3400", "Ana400", "P4300", "P5200" }, ranking);
