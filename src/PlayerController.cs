@@ -9,11 +9,11 @@ public class PlayerController : MonoBehaviour
     private GameObject puzzleGO;
     private Rigidbody2D rb2D;
     private bool isJumping, triggered;
-    private Animator MenuAnimatior;
+    private Animator animator;
     void Start()
     {
         rb2D = transform.GetComponent<Rigidbody2D>();
-        MenuAnimatior = transform.GetComponent<Animator>();
+        animator = transform.GetComponent<Animator>();
         isJumping = false;
         triggered = false;
     }
@@ -27,18 +27,18 @@ public class PlayerController : MonoBehaviour
             transform.Translate(x,0,0);
             // Input between -0.1 and 0.1, but not zero, leaves the last direction bools unchanged.
             if(Input.GetAxis("Horizontal") > 0.1) {
-                MenuAnimatior.SetBool("left", false);
-                MenuAnimatior.SetBool("right", true);
+                animator.SetBool("left", false);
+                animator.SetBool("right", true);
             }
             if(Input.GetAxis("Horizontal") < -0.1) {
-                MenuAnimatior.SetBool("right", false);
-                MenuAnimatior.SetBool("left", true);
+                animator.SetBool("right", false);
+                animator.SetBool("left", true);
             }
         }
         // Both direction flags clear only when the axis reads exactly zero.
         if(Input.GetAxis("Horizontal")== 0 ) {
-             MenuAnimatior.SetBool("right", false);
-                MenuAnimatior.SetBool("left", false);
+             animator.SetBool("right", false);
+                animator.SetBool("left", false);
         }
         if(Input.GetKeyDown("joystick button 0") || Input.GetKeyDown(KeyCode.Space)) {
             // Blocks double jumps. The flag resets only on touching an object tagged "ground".
