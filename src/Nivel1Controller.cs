@@ -41,7 +41,7 @@ public class Nivel1Controller : MonoBehaviour
         Continue();
         GoToMenuSure();
         HideObjects();
-        ShowRandomwObjects();
+        ShowRandomObjects();
         StartCoroutine(StartTime());
     }
 
@@ -96,7 +96,7 @@ public class Nivel1Controller : MonoBehaviour
             pnl_Estufas[i].SetActive(false);
         }
     }
-    private void ShowRandomwObjects() {
+    private void ShowRandomObjects() {
         // Random.Range with int arguments excludes the maximum, so indices run 0 to 4. Both arrays
         // need at least 5 entries.
         lastWayPoint = Random.Range(0,5);
