@@ -19,7 +19,7 @@ public class Nivel1Controller : MonoBehaviour
     public Image spt_time;
     private GameObject puzzleGO;
     private bool show;
-    private int lastWayPoint,newRandom;
+    private int boilerIndex,estufaIndex;
     private int cont;
     private int timeCount;
     private int puzzlesResolve;
@@ -99,14 +99,14 @@ public class Nivel1Controller : MonoBehaviour
     private void ShowRandomObjects() {
         // Random.Range with int arguments excludes the maximum, so indices run 0 to 4. Both arrays
         // need at least 5 entries.
-        lastWayPoint = Random.Range(0,5);
+        boilerIndex = Random.Range(0,5);
       // Redraws until the second index differs, so the boiler and the stove never share a
       // position.
       do{
-          newRandom = Random.Range(0,5);
-      }while(lastWayPoint == newRandom);
-        pnl_Boiler[lastWayPoint].SetActive(true);
-        pnl_Estufas[newRandom].SetActive(true);
+          estufaIndex = Random.Range(0,5);
+      }while(boilerIndex == estufaIndex);
+        pnl_Boiler[boilerIndex].SetActive(true);
+        pnl_Estufas[estufaIndex].SetActive(true);
     }
 
     public void Pause() {
