@@ -81,8 +81,7 @@ public class Nivel1Controller : MonoBehaviour
     }
     private void CheckTimeToScore() {
         // Bonus is the seconds left times bonusTime. For example, (60 - 40) * 100 = 2000 points.
-        int totalTime = (timeGame - timeCount)*bonusTime;
-        AddMoney(totalTime);
+        AddMoney((timeGame - timeCount)*bonusTime);
     }
     private void AddMoney(int money) {
         score += money;
