@@ -61,10 +61,10 @@ public class WinController : MonoBehaviour
                 for(int i=1; i<=6; i++) {
                     string rScore = "Rscore"+ i.ToString();
                     string rName = "Rname"+ i.ToString();
-                    int score = PlayerPrefs.GetInt(rScore, 0);
-                    string name = PlayerPrefs.GetString(rName, "---");
-                    rankingScoreDic.Add(i,score); 
-                    rankingNameDic.Add(i,name);
+                    int storedScore = PlayerPrefs.GetInt(rScore, 0);
+                    string storedName = PlayerPrefs.GetString(rName, "---");
+                    rankingScoreDic.Add(i,storedScore); 
+                    rankingNameDic.Add(i,storedName);
                 } 
             }
             // The new result is set as a seventh entry, key 7, alongside the six stored ones.
